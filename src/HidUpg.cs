@@ -28,12 +28,11 @@ namespace hidupglib
                     {
                         try
                         {
-                            // A failed write is ignored and the read still runs.
                             stream.Write(cmd);
                         }
                         catch
                         {
-
+                            throw;
                         }
 
                         // The buffer is sized to the device's largest input report, and the static
@@ -49,7 +48,7 @@ namespace hidupglib
                         }
                         catch
                         {
-                            
+                            throw;
                         }
                     }
                 }

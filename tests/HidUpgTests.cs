@@ -23,6 +23,8 @@ public class HidUpgTests
     {
         Assert.Null(new HidUpg().WriteRead(0x1234, 0x5678, new byte[] { 0, 1 }));
         Assert.Equal("USB HID отключен.", HidUpg.status);
+        Assert.Null(new HidUpg().WriteRead(HidUpg.VID, HidUpg.PID, null));
+        Assert.Equal("USB HID отключен.", HidUpg.status);
     }
 
     [Fact]
