@@ -71,10 +71,9 @@ namespace hidupglib
 
         }
         
-        private HidDevice set_usb(int Vid, int Pid)
+        private HidDevice GetDevice(int Vid, int Pid)
         {
-            HidSharp.HidDevice device = loader.GetDeviceOrDefault(Vid, Pid, null, null);
-            return device;
+            return loader.GetDeviceOrDefault(Vid, Pid, null, null);
 
         }
 
