@@ -6,18 +6,18 @@ namespace hidupglib
 	{
         public static int VID = 0x3210;
         public static int PID = 0x0002;
-        private HidSharp.HidDeviceLoader loader = new HidSharp.HidDeviceLoader();  
+        private HidDeviceLoader loader = new HidDeviceLoader();  
         public static int count = 0;
         public static byte[] bytes = new byte[0x40];
         public static string status = "";
-        private HidSharp.HidStream stream;
+        private HidStream stream;
         private int cnt = 0;
 
         public byte[] WriteRead(int Vid, int Pid, byte[] cmd)
         {
             // Returns null when no device matches, so the TryOpen call below throws and the outer
             // catch sets the disconnected status.
-            HidSharp.HidDevice device = loader.GetDeviceOrDefault(Vid, Pid, null, null);
+            HidDevice device = loader.GetDeviceOrDefault(Vid, Pid, null, null);
 
             try
             {
